@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game;
 using BigInteger2;
 using UnityEngine.UI;
 using System.Xml;
@@ -582,8 +581,8 @@ public class ChengJiuInfo : CellDataInfo
 				break;
 			case ChengJiuType.ChengJiuType_all:
 			{
-				// The overall achievement reports its own flag, so CheckUpdate completes it only
-				// once it is already finished; it must be set elsewhere.
+				// The overall achievement reports its own flag; ChengJiuManager.UpdateEvent finishes
+				// it once every other achievement is finished.
 				curvalue = IsFinish==true?1:0;
 				MaxValue = 1;
 			}

@@ -78,6 +78,13 @@ public class ChengJiuManager : IGameManager
                 }
             }
         }
+        // 其他成就全部完成时完成总成就
+        ChengJiuInfo all = GetChengJiuInfo(ChengJiuType.ChengJiuType_all);
+        if (all != null && all.IsFinish == false && GetChengJiuList(new List<CellDataInfo>()) == chengjiuList.Count - 1)
+        {
+            all.IsFinish = true;
+            isChangeData = true;
+        }
     }
     //存档.......
     private string GetChengJiuPath()

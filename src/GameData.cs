@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game;
 using UnityEngine.UI;
 using BigInteger2;
 

@@ -1268,6 +1268,14 @@ public class CellDataInfo
           
     }  
 
+    public static GameDataManager GameDataManager
+    {
+        get
+        {
+            return Game.GameDataManager;
+        }
+    }
+
     public virtual string GetName()
     {
         return "XXX";

@@ -1,4 +1,3 @@
-using Game;
 using BigInteger2;
 using UnityEngine;
 using System.Xml;

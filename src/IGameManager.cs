@@ -1,0 +1,4 @@
+public interface IGameManager
+{
+    void InitInfo();
+}
