@@ -459,7 +459,7 @@ public class FuncUI : MonoBehaviour, IUIManager
         float adsReduceRate = 1;
         if (isPlayAds)
         {
-            adsReduceRate = (100 - GetAdsReduceRate()) * 0.01F;
+            adsReduceRate = (100 - GetAdsReduceRate()) / 100F;
         }
 
         // Money is taken before the upgrade starts. Neither step checks funds here, so callers

@@ -105,6 +105,7 @@ public class Game : MonoBehaviour
         GameUpgradeTips tips = GameDataManager.GameEventM.GetGameEvent();
         while (tips != null)
         {
+            UpdatePersonShowInfo();
             LogTextUI.Show(string.Format(LgManager.GetLgById(1002), LgManager.GetPersonalLvlStr((int)tips.level), tips.addMoney.ToString().MoneySplit()), LogType.LogType_good);
             tips = GameDataManager.GameEventM.GetGameEvent();
         }

@@ -67,8 +67,8 @@ public class MainScreenTests : GameTest
         Run("call PopBox.BtnClick 0");
         Assert.Null(Value("PopBox/plane/des"));
         Assert.Equal("\"金钱:99,476\"", Value("top/totalMoney"));
-        Assert.Equal("\"0:00:05\"", Value("cell0/upgrade/leave"));
-        Run("wait 5");
+        Assert.Equal("\"0:00:06\"", Value("cell0/upgrade/leave"));
+        Run("wait 6");
         Assert.Equal("\"lvl.7\"", Value("cell0/Image/lvl"));
     }
 
@@ -174,7 +174,6 @@ public class MainScreenTests : GameTest
     {
         StartWith(new[] { "money", "20000", "sw", "10" }, 2, 2, 2);
         Assert.Equal("\"Lv.1 小老板\"", Value("top/level"));
-        Run("wait 1");
         Assert.Equal("\"金钱:60,000\"", Value("top/totalMoney"));
         Assert.Equal("\"升到Lv.1 小老板，金钱增加40,000\"", Value("LogTextUI/Text"));
     }

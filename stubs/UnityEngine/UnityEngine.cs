@@ -64,14 +64,6 @@ namespace UnityEngine
             }
         }
 
-        public bool activeInHierarchy
-        {
-            get
-            {
-                return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-            }
-        }
-
         public void SetActive(bool b)
         {
             active = b;
