@@ -128,22 +128,15 @@ public class TabTests : GameTest
         Assert.Equal("\"钻石:5\"", Value("top/zhuanshi"));
     }
 
-    [Fact]
-    public void AllAchievementFinishesAfterEveryOther()
+    [Theory]
+    [InlineData(0, true)]
+    [InlineData(1, false)]
+    public void AllAchievementFinishesOnlyAfterEveryOther(int first, bool isFinish)
     {
-        string entries = string.Concat(Enumerable.Range(0, 32).Select(i => "<chengjiu type=\"" + i + "\" isGet=\"0\"/>"));
+        string entries = string.Concat(Enumerable.Range(first, 32 - first).Select(i => "<chengjiu type=\"" + i + "\" isGet=\"0\"/>"));
         File.WriteAllText(Path.Combine(saveDir, "presonal_chengjiu2.xml"), "<kakaku keyindex=\"123\" cdkindex=\"\"><chengjiulist playads=\"0\" editname=\"0\">" + entries + "</chengjiulist><tail/></kakaku>");
         Player.Start();
-        Assert.True(Game.GameDataManager.ChengJiuM.GetChengJiuInfo(ChengJiuType.ChengJiuType_all).IsFinish);
-    }
-
-    [Fact]
-    public void AllAchievementWaitsForTheLastOther()
-    {
-        string entries = string.Concat(Enumerable.Range(1, 31).Select(i => "<chengjiu type=\"" + i + "\" isGet=\"0\"/>"));
-        File.WriteAllText(Path.Combine(saveDir, "presonal_chengjiu2.xml"), "<kakaku keyindex=\"123\" cdkindex=\"\"><chengjiulist playads=\"0\" editname=\"0\">" + entries + "</chengjiulist><tail/></kakaku>");
-        Player.Start();
-        Assert.False(Game.GameDataManager.ChengJiuM.GetChengJiuInfo(ChengJiuType.ChengJiuType_all).IsFinish);
+        Assert.Equal(isFinish, Game.GameDataManager.ChengJiuM.GetChengJiuInfo(ChengJiuType.ChengJiuType_all).IsFinish);
     }
 
     [Fact]
