@@ -440,8 +440,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
 
     public bool IsEnoughMoney(BigInteger value)
     {
-        // The comparison is strict, so holding exactly the value reports not enough.
-        if(value < persioninfo.money)
+        if(value <= persioninfo.money)
         {
             return true;
         }
@@ -582,11 +581,12 @@ public class GameDataManager : MonoBehaviour ,IGameManager
 
 
     /// <summary>
-    /// This clears the goals and productions. NewGame or OpenFile must run again before they are
-    /// used.
+    /// This clears the player's record, the goals and productions. NewGame or OpenFile must run
+    /// again before they are used.
     /// </summary>
     public void Reset()
     {
+        persioninfo = new PersonalInfo();
         produceInfoList.Clear();
         targetInfoList.Clear();
         GameEventM.RemoveAllEvent();
@@ -960,10 +960,10 @@ public class GameDataManager : MonoBehaviour ,IGameManager
 
     private void UpdateDoubleJiaSuTime(float dt)
     {
-        // Below the threshold the boost counts as finished, and the value is not driven further
-        // down.
+        // Below the threshold the boost counts as finished and reads 0.
         if (persioninfo.doubleJaiSu < 0.001f)
         {
+            persioninfo.doubleJaiSu = 0;
             return;
         }
         persioninfo.doubleJaiSu -= dt;
@@ -974,6 +974,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
     {
         if (persioninfo.jiuhuiTime < 0.001f)
         {
+            persioninfo.jiuhuiTime = 0;
             return;
         }
 

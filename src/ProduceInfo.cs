@@ -157,19 +157,18 @@ public class ProduceInfo : CellDataInfo
     }
 
     /// <summary>
-    /// Pays n cycles at the current level plus both bonuses; int arithmetic here can overflow with
-    /// large n or high levels.
+    /// Pays n cycles at the current level plus both bonuses, summed in long arithmetic.
     /// </summary>
     private void ProfitEvent(int n)
     {
         if(0 < n)
         {
-            int money = GetProfitMoney_int(Lvl);
+            long money = GetProfitMoney_int(Lvl);
             money *= n;
             float shengwangaddrate = GameDataManager.GetSWAddProfitRate(); //声望加成
-            int addsw = (int)(money * shengwangaddrate);
+            long addsw = (long)(money * shengwangaddrate);
             int zhuanshiswaddrate = GameDataManager.GetZhuanShiBuffRate(); //转世声望加成
-            int addzhuanshisw = money * zhuanshiswaddrate;
+            long addzhuanshisw = money * zhuanshiswaddrate;
             long addsw1 = addsw + addzhuanshisw;
             long profitmoney = money + addsw1;
             
@@ -179,8 +178,7 @@ public class ProduceInfo : CellDataInfo
 				int gjnum1= 0;
 				int gjnum2 = 0;
 				GlobaleData.GetGuaJiRate(ref gjnum1, ref gjnum2);
-				float gjnum = gjnum1 / 100f;
-				profitmoney = (long)(profitmoney * gjnum);
+				profitmoney = profitmoney * gjnum1 / 100;
 			}
             
             

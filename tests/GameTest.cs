@@ -53,7 +53,7 @@ public abstract class GameTest : IDisposable
         Player.Start();
     }
 
-    // 改存档的属性, lineLevels 依次打开产业并设等级; lt 默认设为稍后, 不计离线
+    // 改存档的属性, lineLevels 依次给产业设等级, 0 为未打开; lt 默认设为稍后, 不计离线
     protected void EditSave(string[] attrs, params int[] lineLevels)
     {
         XmlDocument doc = new XmlDocument();
@@ -70,10 +70,10 @@ public abstract class GameTest : IDisposable
         {
             XmlElement produce = doc.CreateElement("produce");
             produce.SetAttribute("type", i.ToString());
-            produce.SetAttribute("isopen", "1");
+            produce.SetAttribute("isopen", lineLevels[i] > 0 ? "1" : "0");
             produce.SetAttribute("pt", "0");
             produce.SetAttribute("ut", "0");
-            produce.SetAttribute("lvl", lineLevels[i].ToString());
+            produce.SetAttribute("lvl", Math.Max(1, lineLevels[i]).ToString());
             list.AppendChild(produce);
         }
         doc.Save(SavePath);

@@ -50,11 +50,18 @@ public class MainScreenTests : GameTest
     [Fact]
     public void UpgradeCostAboveTheMoneyDisablesTheButton()
     {
-        StartWith(new[] { "money", "41" }, 1);
+        StartWith(new[] { "money", "36" }, 1);
         Assert.Equal("(button, off)", Value("cell0/upgrade"));
         Run("click upgrade");
         Assert.Null(Value("PopBox/plane/des"));
-        Assert.Equal("\"金钱:41\"", Value("top/totalMoney"));
+        Assert.Equal("\"金钱:36\"", Value("top/totalMoney"));
+
+        // 钱正好等于价格时可以升级
+        Run("wait 10");
+        Assert.Equal("(button)", Value("cell0/upgrade"));
+        Run("click upgrade", "call PopBox.BtnClick 0");
+        Assert.Equal("\"金钱:0\"", Value("top/totalMoney"));
+        Assert.Equal("\"升级中\"", Value("cell0/upgrade/Text"));
     }
 
     [Fact]
@@ -101,6 +108,9 @@ public class MainScreenTests : GameTest
         Assert.Equal("\"0:59:59\"", Value("jiasu/time"));
         Run("wait 9");
         Assert.Equal("\"金钱:2,860\"", Value("top/totalMoney"));
+        Run("wait 3589.9995", "wait 5");
+        Assert.Equal("\"双倍加速\"", Value("jiasu/Text"));
+        Assert.Equal("\"\"", Value("jiasu/time"));
     }
 
     [Fact]
@@ -143,13 +153,15 @@ public class MainScreenTests : GameTest
     }
 
     [Fact]
-    public void OfflineTimeIsCappedAtOneDay()
+    public void OfflineTimeIsCappedAtOneDayAndPaidInFull()
     {
         Player.Start();
         Run("quit");
-        EditSave(new[] { "lt", DateTime.Now.AddDays(-3).ToString() });
+        EditSave(new[] { "lt", DateTime.Now.AddDays(-3).ToString(), "money", "5000000000" }, 0, 0, 0, 0, 0, 0, 0, 0, 0, 250);
         Player.Start();
         Assert.Equal(86400, Game.GameDataManager.OffLineTime);
+        Assert.Equal("\"离线24:00:00，获得金钱1,257,759,000。挂机收益50%\"", Value("PopBox/plane/des"));
+        Assert.Equal("\"金钱:6,257,759,000\"", Value("top/totalMoney"));
     }
 
     [Fact]

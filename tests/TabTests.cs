@@ -27,7 +27,7 @@ public class TabTests : GameTest
         Run("call JiuHuiUI.BeginClick");
         Assert.Equal("\"金钱:900\"", Value("top/totalMoney"));
 
-        Run("call JiuHuiUI.BeginClick", "wait 1080", "call JiuHuiUI.BeginClick");
+        Run("call JiuHuiUI.BeginClick", "wait 1079.9995", "wait 5", "call JiuHuiUI.BeginClick");
         Assert.Equal("\"金钱不足\"", Value("LogTextUI/Text"));
         Assert.Equal("\"金钱:900\"", Value("top/totalMoney"));
         Assert.Equal("\"剩余时间:0:00:00\"", Value("JiuHuiUI/lefttime"));
@@ -152,7 +152,9 @@ public class TabTests : GameTest
 
         Run("call FuncUI.EditNameClick", "type InputField cdkxl", "call InputUI.BtnClickEvent 1", "type cdk/InputField ABC123", "call SetUI.CDKSureClick");
         Assert.Contains("cdkindex=\"ABC123\"", File.ReadAllText(Path.Combine(saveDir, "presonal_chengjiu2.xml")));
-        Restart();
+        Run("quit");
+        EditSave(new[] { "zs", "1000" });
+        Player.Start();
         Run("call FuncUI.EditNameClick", "type InputField cdkxl", "call InputUI.BtnClickEvent 1", "call FuncUI.ClickFunc 5");
         Assert.Equal("[ABC123]", Value("cdk/InputField"));
         Assert.False(Game.GameDataManager.ChengJiuM.IsRemoveAds());
@@ -161,8 +163,9 @@ public class TabTests : GameTest
         {
             Run("call FuncUI.DoubleJiaSuClick", "call PopBox.BtnClick 0");
         }
+        Run("call FuncUI.OtherClick", "click buff0/buy", "call FuncUI.ClickFunc 1", "call JiuHuiUI.BeginClick");
         Run("call FuncUI.ClickFunc 0", "click unlock", "wait 1", "call SetUI.RestartClick", "call PopBox.BtnClick 1");
-        Assert.Equal("\"金钱:2,850\"", Value("top/totalMoney"));
+        Assert.Equal("\"金钱:1,250\"", Value("top/totalMoney"));
         Run("call SetUI.RestartClick", "call PopBox.BtnClick 0");
         Assert.Equal("\"金钱:4,100\"", Value("top/totalMoney"));
         Assert.Equal("\"赚钱小能手\"", Value("top/hotel"));
@@ -170,6 +173,15 @@ public class TabTests : GameTest
         Assert.Null(Value("cell1/Panel/unlock"));
         Assert.Null(Value("SetUI/key"));
         Assert.True(Game.GameDataManager.ChengJiuM.GetChengJiuInfo(ChengJiuType.ChengJiuType_playads_0).IsFinish);
+        Assert.Equal("\"双倍加速\"", Value("jiasu/Text"));
+        Run("call FuncUI.ClickFunc 1");
+        Assert.Equal("\"剩余时间:0:00:00\"", Value("JiuHuiUI/lefttime"));
+        Run("call FuncUI.OtherClick");
+        Assert.Equal("\"未拥有\"", Value("buff0/state"));
+        Run("quit");
+        Assert.Contains("zs0=\"0\" zs1=\"0\" zs2=\"0\"", File.ReadAllText(SavePath));
+        Assert.Contains("dt=\"0\" jt=\"0\"", File.ReadAllText(SavePath));
+        Assert.Contains("keyindex=\"" + key.Substring(4, 7), File.ReadAllText(Path.Combine(saveDir, "presonal_chengjiu2.xml")));
     }
 
     [Fact]
