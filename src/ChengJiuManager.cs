@@ -67,6 +67,7 @@ public class ChengJiuManager : IGameManager
     
     public void UpdateEvent(float dt)
     {
+        int unfinish = 0;
         foreach (ChengJiuInfo a in chengjiuList.Values)
         {
             if (a.IsFinish == false)
@@ -76,11 +77,15 @@ public class ChengJiuManager : IGameManager
                 {
                     isChangeData = true;
                 }
+                else
+                {
+                    unfinish++;
+                }
             }
         }
-        // 其他成就全部完成时完成总成就
+        // 只剩总成就未完成时完成总成就
         ChengJiuInfo all = GetChengJiuInfo(ChengJiuType.ChengJiuType_all);
-        if (all != null && all.IsFinish == false && GetChengJiuList(new List<CellDataInfo>()) == chengjiuList.Count - 1)
+        if (all != null && all.IsFinish == false && unfinish == 1)
         {
             all.IsFinish = true;
             isChangeData = true;
