@@ -397,10 +397,10 @@ public class ProduceInfo : CellDataInfo
         }
 
         // The cost is a number of cycles at this level plus a number at the next level, scaled by
-        // 0.76; the int math can overflow at high levels.
+        // 0.76; the sum is taken in long so it does not overflow at high levels.
         int profit1 = GetProfitMoney_int(Lvl) * tempvalue1;
         int profit2 = GetProfitMoney_int(Lvl + 1) * tempvalue2;
-        int  totalmoney =(int)(( profit1+ profit2)*0.76f);
+        long  totalmoney =(long)(( (long)profit1+ profit2)*0.76f);
         BigInteger num = new BigInteger((long)totalmoney);
         return num;
     }

@@ -77,6 +77,13 @@ public class MainScreenTests : GameTest
         Assert.Equal("\"0:00:06\"", Value("cell0/upgrade/leave"));
         Run("wait 6");
         Assert.Equal("\"lvl.7\"", Value("cell0/Image/lvl"));
+
+        // 高等级的价格超出 int 也不变负, 直接升级扣掉这么多
+        StartWith(new[] { "money", "5000000000" }, 1, 1, 1, 1, 1, 1, 1, 1, 1, 957);
+        Run("click cell9/upgrade");
+        Assert.StartsWith("\"升级卖石油需要1,633,196,160金钱，耗时9:34:54。", Value("PopBox/plane/des"));
+        Run("call PopBox.BtnClick 1");
+        Assert.Equal("\"金钱:3,366,803,840\"", Value("top/totalMoney"));
     }
 
     [Fact]
