@@ -397,10 +397,10 @@ public class ProduceInfo : CellDataInfo
         }
 
         // The cost is a number of cycles at this level plus a number at the next level, scaled by
-        // 0.76; the sum is taken in long so it does not overflow at high levels.
-        int profit1 = GetProfitMoney_int(Lvl) * tempvalue1;
-        int profit2 = GetProfitMoney_int(Lvl + 1) * tempvalue2;
-        long  totalmoney =(long)(( (long)profit1+ profit2)*0.76f);
+        // 0.76; the products and the sum are taken in long so they do not overflow at high levels.
+        long profit1 = (long)GetProfitMoney_int(Lvl) * tempvalue1;
+        long profit2 = (long)GetProfitMoney_int(Lvl + 1) * tempvalue2;
+        long  totalmoney =(long)(( profit1+ profit2)*0.76f);
         BigInteger num = new BigInteger((long)totalmoney);
         return num;
     }

@@ -79,11 +79,11 @@ public class MainScreenTests : GameTest
         Assert.Equal("\"lvl.7\"", Value("cell0/Image/lvl"));
 
         // 高等级的价格超出 int 也不变负, 直接升级扣掉这么多
-        StartWith(new[] { "money", "5000000000" }, 1, 1, 1, 1, 1, 1, 1, 1, 1, 957);
+        StartWith(new[] { "money", "5000000000" }, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1532);
         Run("click cell9/upgrade");
-        Assert.StartsWith("\"升级卖石油需要1,633,196,160金钱，耗时9:34:54。", Value("PopBox/plane/des"));
+        Assert.StartsWith("\"升级卖石油需要2,724,755,968金钱，耗时15:19:54。", Value("PopBox/plane/des"));
         Run("call PopBox.BtnClick 1");
-        Assert.Equal("\"金钱:3,366,803,840\"", Value("top/totalMoney"));
+        Assert.Equal("\"金钱:2,275,244,032\"", Value("top/totalMoney"));
     }
 
     [Fact]
