@@ -181,7 +181,7 @@ public class TabTests : GameTest
         Run("quit");
         Assert.Contains("zs0=\"0\" zs1=\"0\" zs2=\"0\"", File.ReadAllText(SavePath));
         Assert.Contains("dt=\"0\" jt=\"0\"", File.ReadAllText(SavePath));
-        Assert.Contains("keyindex=\"" + key.Substring(4, 7), File.ReadAllText(Path.Combine(saveDir, "presonal_chengjiu2.xml")));
+        Assert.Contains("keyindex=\"" + int.Parse(key.Substring(4, 7)) + "\"", File.ReadAllText(Path.Combine(saveDir, "presonal_chengjiu2.xml")));
     }
 
     [Fact]
