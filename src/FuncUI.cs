@@ -177,9 +177,6 @@ public class FuncUI : MonoBehaviour, IUIManager
             PalyAdsInfo ss=new PalyAdsInfo();
             ss.palyAdsCallBack = PlayAdsCallBack;
             AdsManager.Instance.PlayAds(ss,GameUAPP_Event.playads_editname);
-            // Counted when the ad starts, before the ad's result is known, so a failed or skipped
-            // ad still counts toward the achievement.
-            Game.GameDataManager.ChengJiuM.AddEditNameCount();
             return 1;
         }
         return 0;
@@ -191,6 +188,7 @@ public class FuncUI : MonoBehaviour, IUIManager
         if (info.asdState == AdsState.AdsState_playOk)
         {
             Game.GameDataManager.EditPersonName(tempEditName);
+            Game.GameDataManager.ChengJiuM.AddEditNameCount();
             Game.Instance.PopBox.Hide();
             Game.Instance.InputUI.Hide();
             UpdatePersonInfo();
@@ -579,12 +577,10 @@ public class FuncUI : MonoBehaviour, IUIManager
     {
         if (info.asdState==AdsState.AdsState_playOk)
         {
-            // This runs before DoubleJiaSuTimeEvent, so it shows the old state. The next
-            // UpdateTime tick shows the new time.
-            UpdateDoubleJiaSuState();
             Game.Instance.PopBox.Hide();
             Game.Instance.InputUI.Hide();
             Game.GameDataManager.DoubleJiaSuTimeEvent();
+            UpdateDoubleJiaSuState();
             UpdatePersonInfo();
         }
     }

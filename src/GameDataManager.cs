@@ -641,7 +641,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
         // goals show.
         persioninfo.money = new BigInteger("4100");
         persioninfo.zhuanshi = 4;        PersonLvl = PersonalLvl.PersonalLvl_0;
-        persioninfo.name = "赚钱小能手";
+        persioninfo.name = string.IsNullOrEmpty(inputName) ? "赚钱小能手" : inputName;
         persioninfo.ResetZiChanInfo();
 
 

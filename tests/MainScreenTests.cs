@@ -27,6 +27,11 @@ public class MainScreenTests : GameTest
         Assert.Equal("\"金钱:2,850\"", Value("top/totalMoney"));
         Run("wait 21");
         Assert.Equal("\"金钱:2,865\"", Value("top/totalMoney"));
+
+        // 新游戏用输入的名字
+        Game.GameDataManager.Reset();
+        Game.GameDataManager.NewGame("大老板");
+        Assert.Equal("大老板", Game.GameDataManager.PersonalName);
     }
 
     [Fact]
