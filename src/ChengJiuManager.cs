@@ -161,7 +161,6 @@ public class ChengJiuManager : IGameManager
     }
     string SaveFileHeader()
     {
-        DateTime now = System.DateTime.Now;
         // The code is escaped because it is user-entered text placed inside an attribute value.
         var header = string.Format("<kakaku  keyindex=\"{0}\" cdkindex=\"{1}\" 官方QQ群=\"{2}\" 郑重声明=\"为了避免成就存档失效，请勿随意修改存档\">",GetKeyIndex(), System.Security.SecurityElement.Escape(GetCDKey()), GlobaleData.GetQQString());
         return header;

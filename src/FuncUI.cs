@@ -95,7 +95,7 @@ public class FuncUI : MonoBehaviour, IUIManager
         jiasuBtn = topNode.Find("jiasu").GetComponent<Button>();
         // The loop count is large enough that the pulse between scale 0.8 and 1 keeps going for
         // the whole session.
-        var tween=jiasuBtn.transform.DOScale(0.8f,1f).SetLoops(999999999, LoopType.Yoyo);
+        jiasuBtn.transform.DOScale(0.8f,1f).SetLoops(999999999, LoopType.Yoyo);
 
         scroViewList = transform.Find("Scroll View").GetComponent<ScroViewList>();
         scroViewList.InitInfo();
@@ -212,7 +212,7 @@ public class FuncUI : MonoBehaviour, IUIManager
             Transform bar = cell.transform.Find("bar");
             Image process = bar.Find("process").GetComponent<Image>();
             Text time = bar.Find("time").GetComponent<Text>();
-            Text profit = bar.transform.Find("profit").GetComponent<Text>();
+            Text profit = bar.Find("profit").GetComponent<Text>();
             Sprite icon = Resources.Load(info.GetIconFile(), typeof(Sprite)) as Sprite;
 
             iconimg.sprite = icon;
@@ -344,7 +344,6 @@ public class FuncUI : MonoBehaviour, IUIManager
         // The seconds left after an ad cut. With a rate of 90 and a 600 s upgrade, that leaves 60
         // s.
         int reduceTimeSec = (int)(time * (100 - adsReduceRate) * 0.01f);
-        int lasLvl = info.Lvl;
         // Upgrades shorter than 40 s get only the plain confirm dialog, with no ad option.
         if (time < 40)
         {

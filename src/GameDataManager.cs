@@ -270,8 +270,6 @@ public class GameDataManager : MonoBehaviour ,IGameManager
 
     public void AddDoubleJiaSuTimeEvent(int time)
     {
-        int maxhour = 5;
-        int onehour = 3600;
         persioninfo.doubleJaiSu += time;
         //最大五个小时
         LimitJiaSuTime();
@@ -1230,7 +1228,6 @@ public class GameDataManager : MonoBehaviour ,IGameManager
 
     private string SaveFileHeader()
     {
-        DateTime time = DateTime.Now;
         string str = string.Format("<kakaku  官方QQ群=\"{0}\" 郑重声明=\"为了避免存档失效，请勿随意修改存档\" name=\"{1}\" " +
             "lvl=\"{2}\" money=\"{3}\" sw=\"{4}\" " +
             "carinfo=\"{5}\" shataninfo=\"{6}\" " +

@@ -15,12 +15,12 @@ public class InputUI : MonoBehaviour, IUIManager
 
     public void Init()
     {
-        Transform planeNode = transform.Find("plane").transform;
+        Transform planeNode = transform.Find("plane");
         titleText = planeNode.Find("title").GetComponent<Text>();
-        Transform inputNode = planeNode.Find("inputNode").transform;
+        Transform inputNode = planeNode.Find("inputNode");
         contextText = inputNode.Find("des").GetComponent<Text>();
         inputfield = inputNode.Find("InputField").GetComponent<InputField>();
-        Transform btnlist = planeNode.Find("btnlist").transform;
+        Transform btnlist = planeNode.Find("btnlist");
         Text btn0 = btnlist.Find("0").Find("Text").GetComponent<Text>();
         btn0.text = LgManager.GetLgById(34);
         Text btn1 = btnlist.Find("1").Find("Text").GetComponent<Text>();

@@ -401,7 +401,7 @@ public class ProduceInfo : CellDataInfo
         long profit1 = (long)GetProfitMoney_int(Lvl) * tempvalue1;
         long profit2 = (long)GetProfitMoney_int(Lvl + 1) * tempvalue2;
         long  totalmoney =(long)(( profit1+ profit2)*0.76f);
-        BigInteger num = new BigInteger((long)totalmoney);
+        BigInteger num = new BigInteger(totalmoney);
         return num;
     }
     
@@ -491,7 +491,7 @@ public class ProduceInfo : CellDataInfo
                 mul = 5555;
                 break;
         }
-        return new BigInteger((long)(num*mul));
+        return new BigInteger(num*mul);
     }
     
     public void UnLockEvent()
