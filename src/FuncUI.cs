@@ -174,9 +174,9 @@ public class FuncUI : MonoBehaviour, IUIManager
     {
         if (type == 0)
         {
-            PalyAdsInfo ss=new PalyAdsInfo();
-            ss.palyAdsCallBack = PlayAdsCallBack;
-            AdsManager.Instance.PlayAds(ss,GameUAPP_Event.playads_editname);
+            PalyAdsInfo adsInfo=new PalyAdsInfo();
+            adsInfo.palyAdsCallBack = PlayAdsCallBack;
+            AdsManager.Instance.PlayAds(adsInfo,GameUAPP_Event.playads_editname);
             return 1;
         }
         return 0;
@@ -219,15 +219,15 @@ public class FuncUI : MonoBehaviour, IUIManager
             lvlText.text = "lvl." + info.Lvl;
             nameText.text =info.GetName();
             int profitmoney = info.GetProfitMoney();
-            float adsRate = Game.GameDataManager.GetSWAddProfitRate();
+            float shengwangaddrate = Game.GameDataManager.GetSWAddProfitRate();
             // Bonus = base profit × reputation rate, plus base profit × diamond multiplier. For
             // example, base 100, rate 0.5 and multiplier 2 give 50 + 200, so the cell shows "100 +
             // 250".
-            int adsAddMoney = (int)(profitmoney * adsRate);
+            int addsw = (int)(profitmoney * shengwangaddrate);
             int zhuanshinum = Game.GameDataManager.GetZhuanShiBuffRate();
             // A plain int product, so a large profit times the multiplier can wrap around.
             int izhuanshiMoney = profitmoney * zhuanshinum;
-            int totalMoney = adsAddMoney + izhuanshiMoney;
+            int totalMoney = addsw + izhuanshiMoney;
             string totalMoneyStr = GlobaleData.MoneySplit(totalMoney.ToString());
             profit.text = string.Format("{0} + {1}", GlobaleData.MoneySplit(info.GetProfitMoney().ToString()),totalMoneyStr);
             float ori = info.GetProfitTime();
@@ -347,24 +347,24 @@ public class FuncUI : MonoBehaviour, IUIManager
         // Upgrades shorter than 40 s get only the plain confirm dialog, with no ad option.
         if (time < 40)
         {
-            PopBoxInfo businfo = new PopBoxInfo(string.Empty);
-            businfo.title = LgManager.GetLgById(267);
-            businfo.des = string.Format(LgManager.GetLgById(313), info.GetName(), strmoney.MoneySplit(), time.TimeToStr());
-            businfo.btnTitle[0] = LgManager.GetLgById(270);
-            businfo.isShowClose = true;
-            businfo.onClickEvent = UpgradeBoxCallBackLow;
-            Game.Instance.PopBox.Show(businfo);
+            PopBoxInfo boxinfo = new PopBoxInfo(string.Empty);
+            boxinfo.title = LgManager.GetLgById(267);
+            boxinfo.des = string.Format(LgManager.GetLgById(313), info.GetName(), strmoney.MoneySplit(), time.TimeToStr());
+            boxinfo.btnTitle[0] = LgManager.GetLgById(270);
+            boxinfo.isShowClose = true;
+            boxinfo.onClickEvent = UpgradeBoxCallBackLow;
+            Game.Instance.PopBox.Show(boxinfo);
         }
         else
         {
-            PopBoxInfo businfo = new PopBoxInfo(string.Empty);
-            businfo.title = LgManager.GetLgById(267);
-            businfo.des = string.Format(LgManager.GetLgById(268), info.GetName(), strmoney.MoneySplit(), time.TimeToStr(), adsReduceRate, reduceTimeSec.TimeToStr());
-            businfo.btnTitle[0] = LgManager.GetLgById(269);
-            businfo.btnTitle[1] = LgManager.GetLgById(270);
-            businfo.isShowClose = true;
-            businfo.onClickEvent = UpgradeBoxCallBack;
-            Game.Instance.PopBox.Show(businfo);
+            PopBoxInfo boxinfo = new PopBoxInfo(string.Empty);
+            boxinfo.title = LgManager.GetLgById(267);
+            boxinfo.des = string.Format(LgManager.GetLgById(268), info.GetName(), strmoney.MoneySplit(), time.TimeToStr(), adsReduceRate, reduceTimeSec.TimeToStr());
+            boxinfo.btnTitle[0] = LgManager.GetLgById(269);
+            boxinfo.btnTitle[1] = LgManager.GetLgById(270);
+            boxinfo.isShowClose = true;
+            boxinfo.onClickEvent = UpgradeBoxCallBack;
+            Game.Instance.PopBox.Show(boxinfo);
         }
     }
     /// <summary>
@@ -420,9 +420,9 @@ public class FuncUI : MonoBehaviour, IUIManager
             //播放广告
             if (nType==0)
             {
-                PalyAdsInfo ss=new PalyAdsInfo();
-                ss.palyAdsCallBack = PlayAdsCallBackUpgrade;
-                AdsManager.Instance.PlayAds(ss,GameUAPP_Event.playads_peixun);
+                PalyAdsInfo adsInfo=new PalyAdsInfo();
+                adsInfo.palyAdsCallBack = PlayAdsCallBackUpgrade;
+                AdsManager.Instance.PlayAds(adsInfo,GameUAPP_Event.playads_peixun);
                 // Returning 1 keeps the pop box open until the ad callback hides it. The upgrade
                 // only starts on playOk.
                 return 1;
@@ -453,17 +453,17 @@ public class FuncUI : MonoBehaviour, IUIManager
 
         BigInteger2.BigInteger m = new BigInteger2.BigInteger(strmoney, 10);
         // The factor passed to BeginUpgrade: 1 without an ad, and 0.1 after an ad at the 90 rate.
-        float adsReduceRate = 1;
+        float timerate = 1;
         if (isPlayAds)
         {
-            adsReduceRate = (100 - GetAdsReduceRate()) / 100F;
+            timerate = (100 - GetAdsReduceRate()) / 100F;
         }
 
         // Money is taken before the upgrade starts. Neither step checks funds here, so callers
         // must check IsEnoughMoney first.
         Game.GameDataManager.DeductMoney(m);
 
-        info.BeginUpgrade(adsReduceRate);
+        info.BeginUpgrade(timerate);
         UpdateProduceList();
     }
 
@@ -563,9 +563,9 @@ public class FuncUI : MonoBehaviour, IUIManager
     {
         if (type == 0)
         {
-            PalyAdsInfo ss=new PalyAdsInfo();
-            ss.palyAdsCallBack = DoubleJiaSuPlayAdsCallBack;
-            AdsManager.Instance.PlayAds(ss,GameUAPP_Event.playads_monthend);
+            PalyAdsInfo adsInfo=new PalyAdsInfo();
+            adsInfo.palyAdsCallBack = DoubleJiaSuPlayAdsCallBack;
+            AdsManager.Instance.PlayAds(adsInfo,GameUAPP_Event.playads_monthend);
             return 1;
         }
 

@@ -1107,10 +1107,10 @@ public class GameDataManager : MonoBehaviour ,IGameManager
             Debug.Log(str);
             IsGuaJiData = false;
 
-            BigInteger offlineProfit = persioninfo.money;
+            BigInteger newMoney = persioninfo.money;
             // The profit counts only what the replay added to money. Any spending during the
             // replay lowers it, and it can be negative.
-            BigInteger diffMoney = offlineProfit - oldMomey;
+            BigInteger diffMoney = newMoney - oldMomey;
 
             OffLineTime = offLineTime;
             OffLineProfit = diffMoney;

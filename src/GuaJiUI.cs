@@ -44,10 +44,10 @@ public class GuaJiUI : MonoBehaviour,IUIManager
         // With the ad option checked, idle mode only starts if the ad plays to the end.
         if (isSelAdsNode.isOn)
         {
-            PalyAdsInfo ss=new PalyAdsInfo();
-            ss.palyAdsCallBack = PlayAdsCallBack;
+            PalyAdsInfo adsInfo=new PalyAdsInfo();
+            adsInfo.palyAdsCallBack = PlayAdsCallBack;
             //播放广告
-            AdsManager.Instance.PlayAds(ss,GameUAPP_Event.playads_monthend);
+            AdsManager.Instance.PlayAds(adsInfo,GameUAPP_Event.playads_monthend);
         }
         else
         {
@@ -107,13 +107,13 @@ public class GuaJiUI : MonoBehaviour,IUIManager
     private void UpdateShow()
     {
         bool b = isSelAdsNode.isOn;
-        int ori = 0, b0 = 0;
-        // Fills two rates: ori for the no-ad choice and b0 for the ad choice.
-        GlobaleData.GetGuaJiRate(ref ori, ref b0);
+        int ori = 0, ads = 0;
+        // Fills two rates: ori for the no-ad choice and ads for the ad choice.
+        GlobaleData.GetGuaJiRate(ref ori, ref ads);
         int rate = ori;
         if (b)
         {
-            rate = b0;
+            rate = ads;
         }
         destext.text = string.Format(LgManager.GetLgById(304), rate);
     }
