@@ -24,27 +24,27 @@ public class ChengJiuInfo : CellDataInfo
 	
 	public override string GetName()
 	{
-		// Casts 0..12 are the personal-level tiers; the format argument is the level name one
-		// above the cast, so cast 0 shows level 1's name.
-		if(0<= (int)ChengJiuType && (int)ChengJiuType<=12)
+		// The personal-level tiers format with the level name one above the cast, so PersonalLvl_1
+		// (cast 0) shows level 1's name.
+		if(ChengJiuType.ChengJiuType_PersonalLvl_1<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_PersonalLvl_13)
 		{
 			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),LgManager.GetPersonalLvlStr2((int)ChengJiuType+1));
 		}
-		else if( 13<= (int)ChengJiuType && (int)ChengJiuType<=19)
+		else if( ChengJiuType.ChengJiuType_playads_0<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_playads_6)
 		{
 			return LgManager.GetChenhgJiuName(ChengJiuType);
 		}
-		else if( 20<= (int)ChengJiuType && (int)ChengJiuType<=24)
+		else if( ChengJiuType.ChengJiuType_sw_0<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_sw_4)
 		{
-			// Casts 20..24 pass a zero-based tier index into the format string, e.g. cast 22
+			// The reputation tiers pass a zero-based tier index into the format string, e.g. sw_2
 			// formats with 2; the range checks must track the enum ordering.
-			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),(int)ChengJiuType-20);
+			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),ChengJiuType-ChengJiuType.ChengJiuType_sw_0);
 		}
-		else if(25<=(int)ChengJiuType && (int)ChengJiuType<=29)
+		else if(ChengJiuType.ChengJiuType_editname_0<=ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_editname_4)
 		{
-			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),(int)ChengJiuType-25);
+			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),ChengJiuType-ChengJiuType.ChengJiuType_editname_0);
 		}
-		// Casts 13..19 and anything above 29 use the name text unformatted.
+		// The ad tiers and anything after editname_4 use the name text unformatted.
 		return LgManager.GetChenhgJiuName(ChengJiuType);
 	}
 	
@@ -58,7 +58,7 @@ public class ChengJiuInfo : CellDataInfo
 		GetCurValue(ref curvalue,ref maxvalue);
 		// Level tiers describe the target as a level name; every other type shows the numeric
 		// target from GetCurValue.
-		if(0<= (int)ChengJiuType && (int)ChengJiuType<=12)
+		if(ChengJiuType.ChengJiuType_PersonalLvl_1<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_PersonalLvl_13)
 		{
 			return string.Format(LgManager.GetChenhgJiuDes(ChengJiuType),LgManager.GetPersonalLvlStr2((int)ChengJiuType+1));
 		}
