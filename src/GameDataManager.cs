@@ -432,7 +432,8 @@ public class GameDataManager : MonoBehaviour ,IGameManager
             return false;
         }
 
-        persioninfo.money -= value;         Game.Instance.UpdatePersonShowInfo();
+        persioninfo.money -= value;
+        Game.Instance.UpdatePersonShowInfo();
         return true;
     }
 
@@ -638,7 +639,8 @@ public class GameDataManager : MonoBehaviour ,IGameManager
         // Money is built from a decimal string, because values can exceed the long range, as later
         // goals show.
         persioninfo.money = new BigInteger("4100");
-        persioninfo.zhuanshi = 4;        PersonLvl = PersonalLvl.PersonalLvl_0;
+        persioninfo.zhuanshi = 4;
+        PersonLvl = PersonalLvl.PersonalLvl_0;
         persioninfo.name = string.IsNullOrEmpty(inputName) ? "赚钱小能手" : inputName;
         persioninfo.ResetZiChanInfo();
 
