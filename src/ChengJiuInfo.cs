@@ -28,24 +28,24 @@ public class ChengJiuInfo : CellDataInfo
 		// (cast 0) shows level 1's name.
 		if(ChengJiuType.ChengJiuType_PersonalLvl_1<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_PersonalLvl_13)
 		{
-			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),LgManager.GetPersonalLvlStr2((int)ChengJiuType+1));
+			return string.Format(LgManager.GetChengJiuName(ChengJiuType),LgManager.GetPersonalLvlStr2((int)ChengJiuType+1));
 		}
 		else if( ChengJiuType.ChengJiuType_playads_0<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_playads_6)
 		{
-			return LgManager.GetChenhgJiuName(ChengJiuType);
+			return LgManager.GetChengJiuName(ChengJiuType);
 		}
 		else if( ChengJiuType.ChengJiuType_sw_0<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_sw_4)
 		{
 			// The reputation tiers pass a zero-based tier index into the format string, e.g. sw_2
 			// formats with 2; the range checks must track the enum ordering.
-			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),ChengJiuType-ChengJiuType.ChengJiuType_sw_0);
+			return string.Format(LgManager.GetChengJiuName(ChengJiuType),ChengJiuType-ChengJiuType.ChengJiuType_sw_0);
 		}
 		else if(ChengJiuType.ChengJiuType_editname_0<=ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_editname_4)
 		{
-			return string.Format(LgManager.GetChenhgJiuName(ChengJiuType),ChengJiuType-ChengJiuType.ChengJiuType_editname_0);
+			return string.Format(LgManager.GetChengJiuName(ChengJiuType),ChengJiuType-ChengJiuType.ChengJiuType_editname_0);
 		}
 		// The ad tiers and anything after editname_4 use the name text unformatted.
-		return LgManager.GetChenhgJiuName(ChengJiuType);
+		return LgManager.GetChengJiuName(ChengJiuType);
 	}
 	
 	
@@ -60,11 +60,11 @@ public class ChengJiuInfo : CellDataInfo
 		// target from GetCurValue.
 		if(ChengJiuType.ChengJiuType_PersonalLvl_1<= ChengJiuType && ChengJiuType<=ChengJiuType.ChengJiuType_PersonalLvl_13)
 		{
-			return string.Format(LgManager.GetChenhgJiuDes(ChengJiuType),LgManager.GetPersonalLvlStr2((int)ChengJiuType+1));
+			return string.Format(LgManager.GetChengJiuDes(ChengJiuType),LgManager.GetPersonalLvlStr2((int)ChengJiuType+1));
 		}
 		else
 		{
-			return string.Format(LgManager.GetChenhgJiuDes(ChengJiuType),maxvalue);
+			return string.Format(LgManager.GetChengJiuDes(ChengJiuType),maxvalue);
 		}
 	}
 	

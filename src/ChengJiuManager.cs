@@ -14,7 +14,7 @@ public class ChengJiuManager : IGameManager
 {
     private bool isChangeData = false;
     private Dictionary<ChengJiuType, ChengJiuInfo> chengjiuList = new Dictionary<ChengJiuType, ChengJiuInfo>();
-    private int palyads;
+    private int playads;
     private int editname; 
     private int keyindex;
     private string cdkey = string.Empty;
@@ -117,11 +117,11 @@ public class ChengJiuManager : IGameManager
             XmlDocument xml = new XmlDocument();
             xml.Load(savepath);
             XmlElement root = (XmlElement)xml.SelectSingleNode("kakaku");
-            XmlElement chengjUiList = (XmlElement)root.SelectSingleNode("chengjiulist");
+            XmlElement chengjiuListElm = (XmlElement)root.SelectSingleNode("chengjiulist");
             // int.Parse throws if playads or editname is missing or not a number, so a hand-edited
             // file stops loading here.
-            this.palyads = int.Parse(chengjUiList.GetAttribute("playads"));
-            this.editname = int.Parse(chengjUiList.GetAttribute("editname"));
+            this.playads = int.Parse(chengjiuListElm.GetAttribute("playads"));
+            this.editname = int.Parse(chengjiuListElm.GetAttribute("editname"));
             // Older files without keyindex leave keyindex at 0, so GetKeyIndex will roll a new
             // one.
             if (root.HasAttribute("keyindex"))
@@ -129,7 +129,7 @@ public class ChengJiuManager : IGameManager
                 this.keyindex = int.Parse(root.GetAttribute("keyindex"));
                 this.cdkey = root.GetAttribute("cdkindex");
             }
-            XmlNodeList list = chengjUiList.ChildNodes;
+            XmlNodeList list = chengjiuListElm.ChildNodes;
             foreach (XmlElement element in list)
             {
                 ChengJiuType type = (ChengJiuType)int.Parse(element.GetAttribute("type"));
@@ -156,7 +156,7 @@ public class ChengJiuManager : IGameManager
             }
         }
 
-        var info_block = string.Format("<chengjiulist playads=\"{0}\" editname=\"{1}\" > \n{2}\n</chengjiulist>\n", this.palyads,this.editname, content);
+        var info_block = string.Format("<chengjiulist playads=\"{0}\" editname=\"{1}\" > \n{2}\n</chengjiulist>\n", this.playads,this.editname, content);
         return info_block;
     }
     string SaveFileHeader()
@@ -214,7 +214,7 @@ public class ChengJiuManager : IGameManager
     public void AddPlayAdsCount()
     {
         this.isChangeData = true;
-        this.palyads++;
+        this.playads++;
     }
     public void AddEditNameCount()
     {
@@ -223,7 +223,7 @@ public class ChengJiuManager : IGameManager
     }
     public int GetPlayAdsCount()
     {
-        return this.palyads;
+        return this.playads;
     }
     public int GetEditNameCount()
     {

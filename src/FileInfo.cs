@@ -5,7 +5,7 @@ using UnityEngine;
 //存档数据
 public class FileInfo : CellDataInfo
 {    
-    public string hotleName;
+    public string hotelName;
     public int lvl = 0;
     public long money = 0;
     public int shengwang = 0;

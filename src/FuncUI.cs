@@ -13,7 +13,7 @@ public class FuncUI : MonoBehaviour, IUIManager
     private Transform downNode;
     private Transform uiNode;
     private Text personNameText;
-    private Text totolMoneyText;
+    private Text totalMoneyText;
     private Text personLvlText;
     private Text personShengWangText;
     private Text personzhuanshiText;
@@ -48,7 +48,7 @@ public class FuncUI : MonoBehaviour, IUIManager
         // value.
         string lg = LgManager.GetLgById(46);
         string text = string.Format(lg, LgManager.GetLgById(19), Game.GameDataManager.GetPersionMoneyStr());
-        totolMoneyText.text = text;
+        totalMoneyText.text = text;
     }
     /// <summary>
     /// 更新声望
@@ -81,7 +81,7 @@ public class FuncUI : MonoBehaviour, IUIManager
         uiNode = transform.Find("ui");
         personNameText = topNode.Find("hotel").GetComponent<Text>();
         Button btn = personNameText.transform.Find("editname").GetComponent<Button>();
-        totolMoneyText = topNode.Find("totalMoney").GetComponent<Text>();
+        totalMoneyText = topNode.Find("totalMoney").GetComponent<Text>();
         personLvlText = topNode.Find("level").GetComponent<Text>();
         personShengWangText = topNode.Find("shengwang").GetComponent<Text>();
         personzhuanshiText = topNode.Find("zhuanshi").GetComponent<Text>();

@@ -147,7 +147,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
     public int GetDoubleJiaSuTime()
     {
         // The time is rounded up, so 0.2 seconds left shows as 1.
-        float ft = Mathf.Ceil(persioninfo.doubleJaiSu);
+        float ft = Mathf.Ceil(persioninfo.doubleJiaSu);
         return (int)ft;
     }
 
@@ -265,12 +265,12 @@ public class GameDataManager : MonoBehaviour ,IGameManager
         int maxhour = 5;
         int onehour = 3600;
         // Boost time is capped at 5 hours, which is 18000 seconds.
-        persioninfo.doubleJaiSu = Mathf.Min(maxhour* onehour, persioninfo.doubleJaiSu);
+        persioninfo.doubleJiaSu = Mathf.Min(maxhour* onehour, persioninfo.doubleJiaSu);
     }
 
     public void AddDoubleJiaSuTimeEvent(int time)
     {
-        persioninfo.doubleJaiSu += time;
+        persioninfo.doubleJiaSu += time;
         //最大五个小时
         LimitJiaSuTime();
     }
@@ -961,13 +961,13 @@ public class GameDataManager : MonoBehaviour ,IGameManager
     private void UpdateDoubleJiaSuTime(float dt)
     {
         // Below the threshold the boost counts as finished and reads 0.
-        if (persioninfo.doubleJaiSu < 0.001f)
+        if (persioninfo.doubleJiaSu < 0.001f)
         {
-            persioninfo.doubleJaiSu = 0;
+            persioninfo.doubleJiaSu = 0;
             return;
         }
-        persioninfo.doubleJaiSu -= dt;
-        persioninfo.doubleJaiSu = Mathf.Max(persioninfo.doubleJaiSu, 0);
+        persioninfo.doubleJiaSu -= dt;
+        persioninfo.doubleJiaSu = Mathf.Max(persioninfo.doubleJiaSu, 0);
     }
 
     private void UpdateJiuHuiTime(float dt)
@@ -1041,7 +1041,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
 
             //记录文件创建时间,算离线时间
             persioninfo.lastExitTime = Convert.ToDateTime(rootNode.Attributes["lt"].Value);
-            persioninfo.doubleJaiSu = float.Parse(rootNode.Attributes["dt"].Value);
+            persioninfo.doubleJiaSu = float.Parse(rootNode.Attributes["dt"].Value);
             // The loaded boost time is clamped to the 5-hour cap again, so an edited or old file
             // cannot carry more than 18000 seconds.
             LimitJiaSuTime();
@@ -1069,7 +1069,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
             {
                 if (item.Name == "producelist")
                 {
-                    OpenProducemList(item);
+                    OpenProduceList(item);
                 }
                 else
                 {
@@ -1087,7 +1087,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
             
             // The money must be captured before the replay. OffLineProfit is the difference
             // between the money after and before it.
-            BigInteger oldMomey = persioninfo.money;
+            BigInteger oldMoney = persioninfo.money;
             
             // IsGuaJiData stays true only while the offline time is replayed, so other code can
             // tell replayed ticks from live play. It is reset to false right after the replay.
@@ -1112,7 +1112,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
             BigInteger newMoney = persioninfo.money;
             // The profit counts only what the replay added to money. Any spending during the
             // replay lowers it, and it can be negative.
-            BigInteger diffMoney = newMoney - oldMomey;
+            BigInteger diffMoney = newMoney - oldMoney;
 
             OffLineTime = offLineTime;
             OffLineProfit = diffMoney;
@@ -1192,7 +1192,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
         for (int i = 0; i < cou; ++i)
         {
             var produce = produceInfoList[i];
-            // Only opened productions are written. OpenProducemList recreates the unopened ones on
+            // Only opened productions are written. OpenProduceList recreates the unopened ones on
             // load.
             if (produce.IsOpen)
             {
@@ -1206,7 +1206,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
         return produceliststr;
     }
 
-    private void OpenProducemList(XmlElement elm)
+    private void OpenProduceList(XmlElement elm)
     {
         // All ten production slots are recreated, so the list index equals the ProduceType value.
         // Slots missing from the file stay in their freshly constructed state.
@@ -1238,7 +1238,7 @@ public class GameDataManager : MonoBehaviour ,IGameManager
             (int)PersonLvl, GetPersionMoney().ToString(), PersonShengWang, 
             persioninfo.carinfo, persioninfo.shataninfo,
             Game.Instance.NetWorkTime.GetCurrentTime().ToString(), 
-            persioninfo.doubleJaiSu, 
+            persioninfo.doubleJiaSu, 
             persioninfo.jiuhuiTime,
             persioninfo.lastTimeJiuHuisw, 
             persioninfo.zhuanshi,

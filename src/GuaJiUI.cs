@@ -20,7 +20,7 @@ public class GuaJiUI : MonoBehaviour,IUIManager
     {
         Hide();
     }
-    public bool IsShowIng()
+    public bool IsShowing()
     {
         return transform.gameObject.activeSelf;
     }
@@ -77,7 +77,7 @@ public class GuaJiUI : MonoBehaviour,IUIManager
         // The save comes before the countdown so the idle flag is stored even if the app is closed
         // early.
         Game.GameDataManager.SaveGame();
-        StartCoroutine(BeginGuaJI());
+        StartCoroutine(BeginGuaJi());
     }
 
     private void SetGuaJiDes(int sec)
@@ -91,7 +91,7 @@ public class GuaJiUI : MonoBehaviour,IUIManager
         UpdateShow();
     }
 
-    private IEnumerator BeginGuaJI()
+    private IEnumerator BeginGuaJi()
     {
         SetGuaJiDes(3);
         yield return new WaitForSeconds(1);

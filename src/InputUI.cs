@@ -79,7 +79,7 @@ public class InputUI : MonoBehaviour, IUIManager
     /// <summary>
     /// 格式化处理
     /// </summary>
-    public static string FilteSQLStr(string Str)
+    public static string FilterSQLStr(string Str)
     {
         Str = Str.Replace("\'", string.Empty);
         Str = Str.Replace("\"", string.Empty);
@@ -129,7 +129,7 @@ public class InputUI : MonoBehaviour, IUIManager
     /// </summary>
     public void RandomName()
     {
-        string newname = LgManager.RandomPerSonName();
+        string newname = LgManager.RandomPersonName();
         inputfield.text = newname;
     }
 }

@@ -71,12 +71,12 @@ public static class LgManager
         return index - 20;
     }
 
-    public static string GetChenhgJiuName(ChengJiuType type)
+    public static string GetChengJiuName(ChengJiuType type)
     {
         return GetLgById(1100 + GetChengJiuGroup(type));
     }
 
-    public static string GetChenhgJiuDes(ChengJiuType type)
+    public static string GetChengJiuDes(ChengJiuType type)
     {
         return GetLgById(1120 + GetChengJiuGroup(type));
     }
@@ -86,7 +86,7 @@ public static class LgManager
         return GetLgById(1030 + (int)type);
     }
 
-    public static string RandomPerSonName()
+    public static string RandomPersonName()
     {
         return GetLgById(1200 + Random.Range(0, randomNameSize));
     }

@@ -9,7 +9,7 @@ public class PersonalInfo
     public string name;
     public PersonalLvl personalLvl = PersonalLvl.PersonalLvl_0;
     public int shengwang = 0; //声望
-    public float doubleJaiSu = 0; //免费双倍加速时间(秒)
+    public float doubleJiaSu = 0; //免费双倍加速时间(秒)
     public int zhuanshi = 0;
     public int zs0 = 0;
     public int zs1 = 0;

@@ -5,14 +5,14 @@ using System.Xml;
 //资产 协议书
 public class ProduceInfo : CellDataInfo
 {
-    private ProduceType protduceType;
+    private ProduceType produceType;
     
     private float profittime = 0; //收益时间
     private float upgradetime = 0; //升级时间
 
     public ProduceInfo(ProduceType type)
     {
-        protduceType = type;
+        produceType = type;
         IsOpen = false;
         Lvl = 1;
         profittime = 0;
@@ -32,7 +32,7 @@ public class ProduceInfo : CellDataInfo
 
     public override string GetName()
     {
-        return LgManager.GetProduceName(protduceType);
+        return LgManager.GetProduceName(produceType);
     }
     
     /// <summary>
@@ -52,7 +52,7 @@ public class ProduceInfo : CellDataInfo
     
     public string GetIconFile()
     {
-        switch(protduceType)
+        switch(produceType)
         {
             case ProduceType.ProduceType_0:
                 return "produce/dangao";
@@ -80,7 +80,7 @@ public class ProduceInfo : CellDataInfo
     
     public ProduceType GetProduceType()
     {
-        return protduceType;
+        return produceType;
     }
     
     /// <summary>
@@ -119,11 +119,11 @@ public class ProduceInfo : CellDataInfo
 		{
 			speednum = 2;
 		}
-		float leftjisu = Mathf.Min(dt,left);
+		float leftjiasu = Mathf.Min(dt,left);
 		
 		float leftdt = dt - left;
 		leftdt = Mathf.Max(0,leftdt);
-		profittime += (leftjisu*speednum + leftdt); 
+		profittime += (leftjiasu*speednum + leftdt); 
         int cd = GetProfitCD();
         // Completes as many cycles as fit in the time and keeps the remainder, so long offline
         // deltas are paid in full.
@@ -210,7 +210,7 @@ public class ProduceInfo : CellDataInfo
     {
         int min = 5;
         int max = 5;
-        switch(protduceType)
+        switch(produceType)
         {
             case ProduceType.ProduceType_0:
             {
@@ -292,7 +292,7 @@ public class ProduceInfo : CellDataInfo
     {
         int max = 20;
         int min = 1;
-        switch(protduceType)
+        switch(produceType)
         {
             case ProduceType.ProduceType_0:
             {
@@ -458,7 +458,7 @@ public class ProduceInfo : CellDataInfo
         // 10.
         int num = GetProfitMoney_int(2);
         int mul = 10;
-        switch(protduceType)
+        switch(produceType)
         {
             case ProduceType.ProduceType_0:
                 mul = 50;
